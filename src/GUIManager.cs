@@ -92,9 +92,14 @@ public class GUIManager : MonoBehaviour
             SR70buy.SetActive(false);
             SR70select.SetActive(true);
         }
-        // Defaults to 3 unlocked levels when nothing is stored. MissionComplete instead defaults
-        // the same key to 1, so before the first write the two readings disagree.
+        // Defaults to 3 unlocked levels when nothing is stored, as MissionComplete does. Level N's
+        // lock icon shows when N is more than that count.
         Levels = PlayerPrefs.GetInt("UnlockedLevels", 3);
+        GameObject[] locks = { lock1, lock2, lock3, lock4, lock5, lock6, lock7, lock8, lock9, lock10 };
+        for (int i = 0; i < locks.Length; i++)
+        {
+            locks[i].SetActive(i + 1 > Levels);
+        }
         anim = GetComponent<Animation>();
     }
     #endregion
@@ -434,32 +439,27 @@ public class GUIManager : MonoBehaviour
         {
             zoommanager.Instance.Slider.GetComponent<Scrollbar>().value = 0;
         }
-        // Build index 13 is the survival scene here. The kill and reward panels show only if the
-        // game-over panel was already active when this ran, so the result depends on whether
-        // Update has swapped panels since the state change.
+        // Build index 13 is the survival scene here: it shows the kill and reward panels, every
+        // other scene the failed panel.
         if (SceneManager.GetActiveScene().buildIndex.Equals(13))
         {
-            if (Instance.gameOverObj.activeSelf)
-            {
-                Instance.failed.SetActive(false);
-                Instance.failedsur.SetActive(true);
-                Instance.Bestobj.SetActive(true);
-                bestkill.SetActive(true);
-                currentkill.SetActive(true);
-                currentkilltime.SetActive(true);
-                reward.SetActive(true);
-
-            }
-            else
-            {
-                Instance.failed.SetActive(true);
-                Instance.failedsur.SetActive(false);
-                bestkill.SetActive(false);
-                currentkill.SetActive(false);
-                currentkilltime.SetActive(false);
-                reward.SetActive(false);
-                Bestobj.SetActive(false);
-            }
+            Instance.failed.SetActive(false);
+            Instance.failedsur.SetActive(true);
+            Instance.Bestobj.SetActive(true);
+            bestkill.SetActive(true);
+            currentkill.SetActive(true);
+            currentkilltime.SetActive(true);
+            reward.SetActive(true);
+        }
+        else
+        {
+            Instance.failed.SetActive(true);
+            Instance.failedsur.SetActive(false);
+            bestkill.SetActive(false);
+            currentkill.SetActive(false);
+            currentkilltime.SetActive(false);
+            reward.SetActive(false);
+            Bestobj.SetActive(false);
         }
         // The labels are filled from the stored best kills and reward before the best is updated
         // below. A new record therefore shows the previous best on this screen and takes effect
@@ -516,9 +516,9 @@ public class GUIManager : MonoBehaviour
         // Unlocks the next level only when the level just cleared is the furthest unlocked one.
         // levelNum is zero-based and "UnlockedLevels" is a count. For example, with 3 unlocked,
         // clearing levelNum 2 raises the count to 4, while replaying levelNum 0 changes nothing.
-        if (levelNum >= PlayerPrefs.GetInt("UnlockedLevels", 1) - 1)
+        if (levelNum >= PlayerPrefs.GetInt("UnlockedLevels", 3) - 1)
         {
-            PlayerPrefs.SetInt("UnlockedLevels", PlayerPrefs.GetInt("UnlockedLevels", 1) + 1);
+            PlayerPrefs.SetInt("UnlockedLevels", PlayerPrefs.GetInt("UnlockedLevels", 3) + 1);
         }
 
         // Maps the build index of the finished level to the text shown on the mission-complete
@@ -1218,10 +1218,20 @@ public class GUIManager : MonoBehaviour
         // explicit update.
         MenuCoins.text = ":" + PlayerPrefs.GetInt("Coins");
         WeaponCoins.text = ":" + PlayerPrefs.GetInt("Coins");
-        // Index 13 is the survival scene, where the timer object is kept shown.
+        // Index 13 is the survival scene, where the timer object is kept shown and counts down
+        // while in game; game over comes when it runs out.
         if (SceneManager.GetActiveScene().buildIndex.Equals(13))
         {
             Surtimet.SetActive(true);
+            if (GameManager.Instance.mainstate == GameManager.MainStates.GAME)
+            {
+                SurvivalTime -= Time.deltaTime;
+                SurvivalText.text = ((int)Math.Max(SurvivalTime, 0)).ToString();
+                if (SurvivalTime <= 0)
+                {
+                    GameOver();
+                }
+            }
         }
 
         // The Delete key wipes all saved progress, including coins, unlocks and best kills.
@@ -1242,6 +1252,7 @@ public class GUIManager : MonoBehaviour
         else if (Input.GetKeyDown(KeyCode.Escape) && GameManager.Instance.mainstate == GameManager.MainStates.QUIT)
         {
             GameManager.Instance.mainstate = GameManager.MainStates.MENU;
+            quitObj.SetActive(false);
         }
         else if (Input.GetKeyDown(KeyCode.Escape) && GameManager.Instance.mainstate == GameManager.MainStates.GAME)
         {

@@ -87,10 +87,9 @@ public class ZomEnemy : MonoBehaviour {
 	}
 	public void Dead ()
 	{
-		// Each call adds one kill and saves the running total under "bestkills".
-		energymenager.Instance.bestkills++;
-		Debug.Log(energymenager.Instance.bestkills + "Killed");
-		PlayerPrefs.SetInt("bestkills", energymenager.Instance.bestkills);
+		// Each call adds one kill to this run's count; GameOver keeps the best.
+		energymenager.Instance.currentkills++;
+		Debug.Log(energymenager.Instance.currentkills + "Killed");
 		gameObject.GetComponent<bl_MiniMapItem>().HideItem();
 		// Deactivating stops Update, so the lines after this run once and the zombie is no longer
 		// visible.

@@ -82,9 +82,8 @@ public class ZomEnemy1 : MonoBehaviour {
 	}
 	public void Dead ()
 	{
-		energymenager.Instance.bestkills++;
-		Debug.Log(energymenager.Instance.bestkills + "Killed");
-		PlayerPrefs.SetInt("bestkills", energymenager.Instance.bestkills);
+		energymenager.Instance.currentkills++;
+		Debug.Log(energymenager.Instance.currentkills + "Killed");
 		// The object must carry a bl_MiniMapItem, otherwise this throws.
 		gameObject.GetComponent<bl_MiniMapItem>().HideItem();
 		gameObject.SetActive(false);
