@@ -26,6 +26,7 @@ public static class Host
         Start();
         string line;
         while ((line = Console.ReadLine()) != null && Run(line)) { }
+        PlayerPrefs.Save();
     }
 
     /// <summary>Starts the game from an empty world: the kept managers, then scene 1.</summary>

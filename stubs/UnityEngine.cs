@@ -141,7 +141,7 @@ namespace UnityEngine
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public float magnitude => (float)Math.Sqrt(Dot(this, this));
         public Vector3 normalized => magnitude > 0 ? this * (1 / magnitude) : this;
-        public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
+        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public class Camera : Behaviour
