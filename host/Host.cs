@@ -141,7 +141,7 @@ public static class Host
         var gui = GUIManager.Instance;
         Console.WriteLine($"scene {scene.buildIndex} {scene.name}, state {GameManager.Instance.mainstate}, coins {PlayerPrefs.GetInt("Coins")}");
         Console.WriteLine("shown: " + string.Join(" ", GuiFields.Where(f => f.GetValue(gui) is GameObject go && go.activeSelf).Select(f => f.Name)));
-        Console.WriteLine("texts: " + string.Join(", ", GuiFields.Where(f => f.GetValue(gui) is Text t && t.text != "").Select(f => $"{f.Name}=\"{((Text)f.GetValue(gui)).text}\"")));
+        Console.WriteLine("texts: " + string.Join(", ", GuiFields.Select(f => (f.Name, text: (f.GetValue(gui) as Text)?.text)).Where(t => !string.IsNullOrEmpty(t.text)).Select(t => $"{t.Name}=\"{t.text}\"")));
         var sound = SoundManager.Instance;
         Console.WriteLine("playing: " + string.Join(" ", sound.m1.Select((s, i) => s.isPlaying ? $"m1[{i}]" : null).Concat(sound.s1.Select((s, i) => s.isPlaying ? $"s1[{i}]" : null)).Where(s => s != null)));
         if (!energymenager.Instance) return;

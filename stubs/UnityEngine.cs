@@ -290,7 +290,7 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            var running = FindBehaviours();
+            var running = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
             foreach (var b in running.Where(b => !b.started))
             {
                 b.started = true;
@@ -306,8 +306,6 @@ namespace UnityEngine
             Input.pressed.Clear();
             if (pending >= 0) Load();
         }
-
-        static List<MonoBehaviour> FindBehaviours() => Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         static void Load()
         {
