@@ -573,9 +573,9 @@ public class GUIManager : MonoBehaviour
         SoundManager.Instance.m1[1].Play();
         SoundManager.Instance.s1[2].Pause();
         Time.timeScale = 1;
-        // Index 13 is treated as the scene after the last campaign level, so no further scene is
-        // loaded and the coming-soon panel is shown instead.
-        if (Application.loadedLevel == 13)
+        // Index 12 is the last campaign level and 13 the survival scene, so after either no further
+        // scene is loaded and the coming-soon panel is shown instead.
+        if (Application.loadedLevel >= 12)
         {
             comingSoon.SetActive(true);
         }

@@ -68,8 +68,8 @@ public class ZomEnemy : MonoBehaviour {
 
 
 	public void Walk(){
-		nav.SetDestination (player.position);
 		nav.enabled = true;
+		nav.SetDestination (player.position);
 		anim.Play ("walk");
 		
 		

@@ -42,8 +42,10 @@ public class ZomEnemy1 : MonoBehaviour {
 		{
 			if (dist < minDist) {	
 			
-				// Plays s1[3] every frame in range while other s1 sounds keep playing.
-				SoundManager.Instance.s1[3].Play();
+				// Starts s1[3] in range unless it is already playing; other s1 sounds keep playing.
+				if (!SoundManager.Instance.s1[3].isPlaying) {
+					SoundManager.Instance.s1[3].Play();
+				}
 				Attack ();
 				GUIManager.Instance.left.SetActive(true);
 				GUIManager.Instance.right.SetActive(true);
@@ -61,8 +63,8 @@ public class ZomEnemy1 : MonoBehaviour {
 
 
 	public void Walk(){
-		nav.SetDestination (player.position);
 		nav.enabled = true;
+		nav.SetDestination (player.position);
 		anim.Play ("Walk_2");
 		
 		

@@ -309,6 +309,12 @@ public class JobTests
         Play("click NextMission", "wait 0.1");
         Assert.Equal((4, GameManager.MainStates.GAME, 1), (Scene, State, Energy.HealthKits));
 
+        Begin("Slot1=12");
+        Play("click LoadSlot1", "wait 0.1");
+        KillBoth();
+        Play("click NextMission");
+        Assert.Equal((12, true), (Scene, Gui.comingSoon.activeSelf));
+
         Play("click Survival", "wait 0.1");
         KillBoth();
         Play("click NextMission");
