@@ -48,7 +48,7 @@ public class GUIManager : MonoBehaviour
         // Resets the time scale in case the previous scene left the game paused.
         Time.timeScale = 1;
 
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     public float SurvivalTime;
