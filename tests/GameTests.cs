@@ -9,9 +9,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test plays the game through the host's commands, from no saved values.
-public class JobTests
+public class GameTests
 {
-    public JobTests() => Begin();
+    public GameTests() => Begin();
 
     static void Begin(string prefs = "")
     {
